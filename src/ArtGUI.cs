@@ -45,9 +45,9 @@ public class ArtGUI : MonoBehaviour {
     //Load Custom Colors from custom_colors.txt in the current directory
     if(Application.isWebPlayer == false){
     
-        // The path separator differs by platform; the file is looked for in the process working
-        // directory, not the data folder.
-        if(Application.platform==RuntimePlatform.OSXEditor || Application.platform == RuntimePlatform.OSXPlayer)
+        // The path separator differs by platform ("/" on OSX and Linux, "\\" on Windows); the file
+        // is looked for in the process working directory, not the data folder.
+        if(Application.platform==RuntimePlatform.OSXEditor || Application.platform == RuntimePlatform.OSXPlayer || Application.platform == RuntimePlatform.LinuxPlayer)
               _customColorsFilePath = Environment.CurrentDirectory + "/custom_colors.txt";
         else
               _customColorsFilePath = Environment.CurrentDirectory + "\\custom_colors.txt";
