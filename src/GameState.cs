@@ -54,10 +54,7 @@ public class GameState : MonoBehaviour {
 		
 		Destroy(doomedBrush);		
 		
-		Instantiate(drawingSurface, new Vector3(20, 0.2f, 0), Quaternion.identity);
-		// This sets the scale on the prefab asset, not on the instance created above, so it
-		// affects later instances.
-		drawingSurface.transform.localScale = new Vector3(4, 1, 5);
+		Instantiate(drawingSurface, new Vector3(20, 0.2f, 0), Quaternion.identity).transform.localScale = new Vector3(4, 1, 5);
 		
 		Instantiate(paintBrush, new Vector3(0, 0.2f, 0), Quaternion.identity);
 	
@@ -253,8 +250,7 @@ public class GameState : MonoBehaviour {
 		
 		// position of the drawing surface
 		
-		Instantiate(drawingSurface, new Vector3(20, 0.2f, 0), Quaternion.identity);
-		drawingSurface.transform.localScale = new Vector3(4, 1, 5);
+		Instantiate(drawingSurface, new Vector3(20, 0.2f, 0), Quaternion.identity).transform.localScale = new Vector3(4, 1, 5);
 		
 		// initial position of the pen
 		

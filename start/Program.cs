@@ -32,7 +32,9 @@ public static class Program {
         surface.AddComponent<Renderer>();
         Player.MakePrefab(surface);
         GameObject brush = new GameObject("PaintBrush") { tag = "PaintBrush" };
-        new GameObject("Pen") { tag = "Pen" }.transform.parent = brush.transform;
+        GameObject pen = new GameObject("Pen") { tag = "Pen" };
+        pen.transform.parent = brush.transform;
+        pen.AddComponent<Pen>();
         Player.MakePrefab(brush);
 
         GameObject main = new GameObject("Main Camera") { tag = "MainCamera" };

@@ -21,6 +21,8 @@ public class GameTests : IDisposable {
         StartMenuGUI.firstName = StartMenuGUI.lastName = string.Empty;
         GameState.numTrials = 6;
         GameState.trialTime = 1;
+        Pen.penSize = 1;
+        Pen.penColor = new Color(0, 0, 0);
         Player.Load("StartMenu");
     }
 
@@ -137,5 +139,39 @@ public class GameTests : IDisposable {
         finally {
             Environment.CurrentDirectory = directory;
         }
+    }
+
+    static string[] Dots(string screen) { return screen.Split('\n').Where(l => l.Contains("Sphere at")).ToArray(); }
+
+    [Fact]
+    public void DragDrawsDotsOnTheSurfaceAndTheRatingClearsThem() {
+        Play();
+        Assert.Equal("(4.0, 1.0, 5.0)", GameObject.FindWithTag("DrawingSurface").transform.localScale.ToString());
+        string[] dots = Dots(Run("drag 300 300 500 300"));
+        Assert.Equal(11, dots.Length);
+        Assert.Contains("Sphere at (300.0, 468.0, 0.0)", dots[0]);
+        Assert.Contains("Sphere at (500.0, 468.0, 0.0)", dots[10]);
+        WaitFor("[star3]");
+        Assert.Empty(Dots(Run(Star3)));
+    }
+
+    [Fact]
+    public void ToolbarButtonsSetTheSizeOfTheDotsThatFollow() {
+        Play();
+        Assert.Contains("scale (0.5, 0.5, 0.5)", Dots(Run("click 87 27", "drag 300 300 300 300")).Last());
+        Assert.Contains("scale (4.0, 4.0, 4.0)", Dots(Run("click 140 20", "drag 300 300 300 300")).Last());
+        Assert.Contains("scale (1.0, 1.0, 1.0)", Dots(Run("click 110 25", "drag 300 300 300 300")).Last());
+    }
+
+    [Fact]
+    public void PickedColorDrawsAfterOKInThisTrialAndTheNextButNotAfterCancel() {
+        const string Red = "color RGBA(1.000, 0.000, 0.000, 1.000)";
+        Play();
+        Run(Swatch, HexField, "type FF0000", OK);
+        Run(Swatch, HexField, "type 00FF00", Cancel);
+        Assert.Contains(Red, Dots(Run("drag 300 300 310 300")).Last());
+        WaitFor("[star3]");
+        Run(Star3, "wait 1", Next);
+        Assert.Contains(Red, Dots(Run("drag 300 300 310 300")).Last());
     }
 }
