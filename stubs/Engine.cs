@@ -93,10 +93,9 @@ public class Component : Object {
     public GameObject gameObject { get; internal set; }
     public Transform transform { get { return gameObject.transform; } }
     public T GetComponent<T>() where T : Component { return gameObject.GetComponent<T>(); }
-    public T GetComponentInChildren<T>() where T : Component { return gameObject.GetComponentInChildren<T>(); }
     public void SendMessage(string methodName, object value = null) { gameObject.SendMessage(methodName, value); }
 
-    internal virtual Component CopyTo(GameObject go) {
+    internal Component CopyTo(GameObject go) {
         Component c = (Component)MemberwiseClone();
         c.gameObject = go;
         return c;
@@ -133,12 +132,6 @@ public class Material : Object { public Color color = new Color(1, 1, 1); }
 
 public class Renderer : Component {
     public Material material = new Material();
-
-    internal override Component CopyTo(GameObject go) {
-        Renderer r = (Renderer)base.CopyTo(go);
-        r.material = new Material { color = material.color };
-        return r;
-    }
 }
 
 public class TextMesh : Component { public string text; }
