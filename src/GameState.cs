@@ -153,9 +153,11 @@ public class GameState : MonoBehaviour {
         _allWords = WordDataBase.text.Split('\n');
         for (int i = 0; i < _modelArray.Length; i++){
             
-			// picks a random word from the list for each model slot
+			// picks a random word from the list for each model slot, one not already in a slot
 			
-            string newWord = _allWords[(int)(Random.Range(0, _allWords.Length))];
+            string newWord;
+            do newWord = _allWords[(int)(Random.Range(0, _allWords.Length))];
+            while (Array.IndexOf(_modelArray, newWord) >= 0);
             _modelArray[i] = newWord;
         }
 		

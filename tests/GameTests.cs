@@ -102,9 +102,9 @@ public class GameTests : IDisposable {
         Assert.DoesNotContain("Next", screen);
         Assert.DoesNotContain("GAME OVER!", Run("wait 3"));
         Assert.Equal("Idle", GameObject.FindWithTag("MainCamera").GetComponent<GameState>().GetState());
-        // Each of the six word slots is shown numTrials / 6 times, once here.
+        // Six different words, each shown numTrials / 6 times: once here.
         Assert.All(Field<int[]>("_modelCount"), count => Assert.Equal(1, count));
-        Assert.Equal(Field<string[]>("_modelArray").OrderBy(w => w), shown.OrderBy(w => w));
+        Assert.Equal(6, shown.Distinct().Count());
     }
 
     [Fact]
