@@ -13,9 +13,12 @@ public class Pen : MonoBehaviour {
     
     void Update() {
         
+        if(!Input.GetMouseButton(0))
+            return;
+        
         GameObject surface = GameObject.FindWithTag("DrawingSurface");
         
-        if(Input.GetMouseButton(0) && surface){
+        if(surface){
         
             GameObject dot = GameObject.CreatePrimitive(PrimitiveType.Sphere);
             dot.transform.position = Input.mousePosition;
