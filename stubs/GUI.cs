@@ -43,19 +43,24 @@ public static class GUI {
 
     static bool Press(string kind, Rect position, string content) {
         Draw(kind, position, content);
+        return Hit(position);
+    }
+
+    // The frame's click is taken by the first control that it falls inside.
+    static bool Hit(Rect position) {
         if (!clicked || !position.Contains(Input.mouseX, Input.mouseY)) return false;
         clicked = false;
         return true;
     }
 
     public static string TextField(Rect position, string text, int maxLength = int.MaxValue) {
-        if (Press("TextField", position, "")) focus = position;
+        if (Hit(position)) focus = position;
         if (focus.Equals(position) && typed != null) {
             text = typed;
             typed = null;
         }
         if (text.Length > maxLength) text = text.Substring(0, maxLength);
-        Drawn[Drawn.Count - 1] += "\"" + text + "\"";
+        Draw("TextField", position, "\"" + text + "\"");
         return text;
     }
 }

@@ -71,7 +71,8 @@ public static class Player {
 
     // One command: click X Y, type TEXT, wait S or drag X1 Y1 X2 Y2; then one more frame and the screen.
     public static string Command(string line) {
-        string[] p = line.Trim().Split(' ');
+        line = line.Trim();
+        string[] p = line.Split(' ');
         float[] n = p.Skip(1).Select(s => float.TryParse(s, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out float v) ? v : 0).ToArray();
         if (p[0] == "click" && n.Length == 2) {
             Input.mouseX = n[0];
@@ -80,7 +81,7 @@ public static class Player {
             GUI.focus = null;
             Frame();
         }
-        else if (p[0] == "type" && line.Trim().Length > 4) GUI.typed = line.Trim().Substring(5);
+        else if (p[0] == "type" && line.Length > 4) GUI.typed = line.Substring(5);
         else if (p[0] == "wait" && n.Length == 1) for (int i = 0; i < Math.Round(n[0] * 10); i++) Frame();
         else if (p[0] == "drag" && n.Length == 4) {
             Input.held = true;
@@ -100,9 +101,11 @@ public static class Player {
         StringBuilder s = new StringBuilder("== " + Scene + ", time " + (TimeMs / 1000.0).ToString("0.0", System.Globalization.CultureInfo.InvariantCulture) + " s\n");
         foreach (string d in GUI.Drawn) s.AppendLine("  " + d);
         foreach (GameObject o in Objects) {
-            if (o.GetComponent<TextMesh>() != null) s.AppendLine("  TextMesh " + o.name + ": " + o.GetComponent<TextMesh>().text);
-            if (o.GetComponent<Renderer>() != null)
-                s.AppendLine("  " + o.name + " at " + o.transform.position + " scale " + o.transform.localScale + " color " + o.GetComponent<Renderer>().material.color);
+            TextMesh mesh = o.GetComponent<TextMesh>();
+            Renderer renderer = o.GetComponent<Renderer>();
+            if (mesh != null) s.AppendLine("  TextMesh " + o.name + ": " + mesh.text);
+            if (renderer != null)
+                s.AppendLine("  " + o.name + " at " + o.transform.position + " scale " + o.transform.localScale + " color " + renderer.material.color);
         }
         return s.ToString();
     }
