@@ -148,9 +148,9 @@ public class GameState : MonoBehaviour {
     
     void LoadingWords(){
     
-		// takes in words from the word database, one per line
+		// takes in words from the word database, one per line; line ends ("\n" or "\r\n") and blank lines are dropped
 		
-        _allWords = WordDataBase.text.Split('\n');
+        _allWords = WordDataBase.text.Split(new char[]{'\r', '\n'}, StringSplitOptions.RemoveEmptyEntries);
         for (int i = 0; i < _modelArray.Length; i++){
             
 			// picks a random word from the list for each model slot, one not already in a slot
