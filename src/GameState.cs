@@ -156,7 +156,7 @@ public class GameState : MonoBehaviour {
 			// picks a random word from the list for each model slot, one not already in a slot
 			
             string newWord;
-            do newWord = _allWords[(int)(Random.Range(0, _allWords.Length))];
+            do newWord = _allWords[Random.Range(0, _allWords.Length)];
             while (Array.IndexOf(_modelArray, newWord) >= 0);
             _modelArray[i] = newWord;
         }
@@ -172,7 +172,7 @@ public class GameState : MonoBehaviour {
          TextMesh displayWord = GameObject.FindGameObjectWithTag("ModelText").GetComponentInChildren<TextMesh>();
 		//  picks a random word from the chosen models
 		 
-        _currentModel = (int)(Random.Range(0, (_modelArray.Length)));
+        _currentModel = Random.Range(0, _modelArray.Length);
         // A slot that has used its quota leaves the state unchanged, so another slot is drawn next
         // frame; picking repeats until a slot with room is hit.
         if(_modelCount[_currentModel] < numTrials/_numModels){
