@@ -32,24 +32,19 @@ public class StartMenuGUI : MonoBehaviour{
         mstyle.normal.background = backdrop;           // The first one set the image to the GUI and the second one assigns it to the variable
         
         GUI.Label(new Rect(0, 0, Screen.width, Screen.height), string.Empty, mstyle);
-        string instrStr = "Draw a picture to describe the word!";;
-        GUI.TextArea(new Rect((Screen.width / 4), (Screen.height / 16), (Screen.width / 2), (Screen.height / 4)), instrStr);
+        GUI.TextArea(new Rect((Screen.width / 4), (Screen.height / 16), (Screen.width / 2), (Screen.height / 4)), "Draw a picture to describe the word!");
         
-        string instrs = "Words may be presented several times";
-        GUI.Label(new Rect((Screen.width / 4), (Screen.height / 4), (Screen.width / 2), (Screen.height / 4)), instrs);
+        GUI.Label(new Rect((Screen.width / 4), (Screen.height / 4), (Screen.width / 2), (Screen.height / 4)), "Words may be presented several times");
         
-        string ins = "Rate drawings from 1 (bad) to 5 (good)";
-        GUI.Label(new Rect(Screen.width / 4, (Screen.height / 4) + 50, (Screen.width / 2), (Screen.height / 4)), ins);
+        GUI.Label(new Rect(Screen.width / 4, (Screen.height / 4) + 50, (Screen.width / 2), (Screen.height / 4)), "Rate drawings from 1 (bad) to 5 (good)");
         
-        string inst = "Change pen color and size";
-        GUI.Label(new Rect(Screen.width / 4, (Screen.height /4) + 100, (Screen.width / 2),(Screen.height/ 4)), inst);
+        GUI.Label(new Rect(Screen.width / 4, (Screen.height /4) + 100, (Screen.width / 2),(Screen.height/ 4)), "Change pen color and size");
         
         // Each field is limited to 20 characters.
         firstName = GUI.TextField(new Rect(Screen.width / 2 - 225, Screen.height / 2 + 50, 200, 50), firstName, 20);
         lastName = GUI.TextField(new Rect(Screen.width / 2 + 25, Screen.height / 2 + 50, 200, 50), lastName, 20);
         
-        string instructions = "Please input your real first and last name";
-        GUI.Label(new Rect((Screen.width / 2) - 400, (Screen.height /2) + 90, 800, 50), instructions);
+        GUI.Label(new Rect((Screen.width / 2) - 400, (Screen.height /2) + 90, 800, 50), "Please input your real first and last name");
         
             // The click is tested first, so an empty name makes the press do nothing rather than
             // hide the button.
