@@ -152,8 +152,7 @@ public class ArtGUI : MonoBehaviour {
 
     
     // Copies the picker's channels into a Unity Color; the alpha from the picker is kept.
-    Color Colors = new Color(newColor.r,newColor.g,newColor.b,newColor.a);
-    pen.SendMessage("ChangeColor", Colors);
+    pen.SendMessage("ChangeColor", new Color(newColor.r,newColor.g,newColor.b,newColor.a));
 }
 
        

@@ -291,9 +291,7 @@ public class GameState : MonoBehaviour {
         Debug.Log("Ending Game");
 
         _gameState = "Idle";
-        string _dispStr = "GAME OVER!";
-        
-        GameObject.FindGameObjectWithTag("MainCamera").GetComponentInChildren<hudGUI>().SendMessage("DisplayAlert", _dispStr);
+        GameObject.FindGameObjectWithTag("MainCamera").GetComponentInChildren<hudGUI>().SendMessage("DisplayAlert", "GAME OVER!");
         
         yield return new WaitForSeconds(3);
         
